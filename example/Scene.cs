@@ -162,7 +162,7 @@ public static class Scene
         var player = Obj("Player", prefabs);
         player.tag = "Player";
         var body = player.AddComponent<Rigidbody>();
-        body.drag = 3;
+        body.drag = 2;
         body.angularDrag = 5;
         player.AddComponent<BoxCollider>().size = new Vector3(4, 2, 4);
         var mesh = Obj("GliderV01", player.transform);
@@ -321,7 +321,8 @@ public static class Scene
         var player = EngineHost.ActiveObjects().Select(g => g.GetComponent<PlayerMovementPhysBoosts>()).FirstOrDefault(p => p != null);
         if (player != null)
         {
-            text.AppendLine($"glider at {player.transform.position} heading {player.transform.rotation.eulerAngles.y:F0} speed {player.GetComponent<Rigidbody>().velocity.magnitude:F1}; water {gmm.StatsManager.WaterManager.CurrentWater:F1}");
+            text.AppendLine($"glider at {player.transform.position} heading {player.transform.rotation.eulerAngles.y:F0} speed {player.GetComponent<Rigidbody>().velocity.magnitude:F1}; water {gmm.StatsManager.WaterManager.CurrentWater:F1}; parts "
+                + string.Join(" ", player.GetComponentsInChildren<Transform>().Select(t => t.name).Where(n => n.Contains('_'))));
             foreach (var g in EngineHost.ActiveObjects())
             {
                 var what = g.GetComponent<ScoutDrone>() != null ? "scout" : g.GetComponent<GuardDrone>() != null ? "guard"

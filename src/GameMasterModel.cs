@@ -22,7 +22,11 @@ public class GameMasterModel : IGameMasterModel
 
     public void StartSplash() => ChangeState(GameStates.SPLASH);
 
-    public void StartMainMenu() => ChangeState(GameStates.MAINMENU);
+    public void StartMainMenu()
+    {
+        IsTutorial = false;
+        ChangeState(GameStates.MAINMENU);
+    }
 
     public void StartTutorial(bool startGameAfter)
     {

@@ -18,6 +18,11 @@ public class GameMasterView : MonoBehaviour
         gmm.StartSplash();
     }
 
+    void OnDestroy()
+    {
+        gmm.GameStateChanged -= OnGameStateChanged;
+    }
+
     void OnGameStateChanged(GameMasterModel.GameStates newState)
     {
         if (newState == GameMasterModel.GameStates.GLIDER && oldState == GameMasterModel.GameStates.PRE_GLIDER)

@@ -132,7 +132,10 @@ namespace UnityEngine.UI
 
     public class Slider : Behaviour
     {
-        public float value;
+        float sliderValue;
+
+        /// <summary>Kept in 0..1, the slider's default range.</summary>
+        public float value { get => sliderValue; set => sliderValue = Math.Clamp(value, 0, 1); }
     }
 }
 

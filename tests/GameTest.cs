@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -11,6 +12,8 @@ public abstract class GameTest
     protected GameTest()
     {
         EngineHost.Clear();
+        // A new game model, as a new start of the program has.
+        typeof(GetScripts).GetField("gameMasterModel", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         Input.touches = new Touch[0];
         Directory.Delete(Application.persistentDataPath, true);
         LocalizationManager.LoadTexts();
