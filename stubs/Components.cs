@@ -5,30 +5,23 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    public enum ForceMode { Force, Acceleration, VelocityChange }
 
     public class Rigidbody : Component
     {
         public Vector3 velocity;
-        public float mass = 1, drag, angularDrag = 0.05f;
+        public float drag, angularDrag = 0.05f;
         internal Vector3 angularVelocity;
 
-        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
-        {
-            velocity += mode switch
-            {
-                ForceMode.Force => force * Time.fixedDeltaTime / mass,
-                ForceMode.Acceleration => force * Time.fixedDeltaTime,
-                ForceMode.Impulse => force / mass,
-                _ => force,
-            };
-        }
+        /// <summary>Force and Acceleration are alike for this body of unit mass.</summary>
+        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) =>
+            velocity += mode == ForceMode.VelocityChange ? force : force * Time.fixedDeltaTime;
 
         public void AddRelativeForce(Vector3 force, ForceMode mode = ForceMode.Force) => AddForce(transform.rotation * force, mode);
 
-        /// <summary>A torque in local axes; the body is taken as a unit sphere.</summary>
+        /// <summary>A torque in local axes; the body is taken as a unit sphere of unit mass.</summary>
         public void AddRelativeTorque(float x, float y, float z) =>
-            angularVelocity += transform.rotation * new Vector3(x, y, z) * (Time.fixedDeltaTime / mass);
+            angularVelocity += transform.rotation * new Vector3(x, y, z) * Time.fixedDeltaTime;
     }
 
     public class Collider : Component

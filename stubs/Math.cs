@@ -17,7 +17,6 @@ namespace UnityEngine
     {
         public float x, y, z;
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-        public Vector3(float x, float y) : this(x, y, 0) { }
         internal Vector3(N3 v) : this(v.X, v.Y, v.Z) { }
         internal N3 N => new N3(x, y, z);
 
