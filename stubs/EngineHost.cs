@@ -85,18 +85,21 @@ namespace UnityEngine
                 m.started = true;
                 Send(m, "Start");
             }
-            foreach (var name in new[] { "FixedUpdate", "Physics", "Update", "LateUpdate", "Coroutines" })
-            {
-                if (name == "Physics") { PhysicsStep(); continue; }
-                foreach (var m in Live())
-                {
-                    if (!m.enabled || !m.gameObject.activeInHierarchy || !m.started) continue;
-                    if (name != "Coroutines") Send(m, name);
-                    else foreach (var r in m.routines.ToList()) r.Step(m);
-                }
-            }
+            SendToLive("FixedUpdate");
+            PhysicsStep();
+            SendToLive("Update");
+            SendToLive("LateUpdate");
+            foreach (var m in Live().Where(x => x.started))
+                foreach (var r in m.routines.ToList())
+                    if (m.enabled && m.gameObject.activeInHierarchy) r.Step(m);
             foreach (var o in destroyQueue.ToList()) DestroyNow(o);
             destroyQueue.Clear();
+        }
+
+        // Each script is checked again before its call, since an earlier call may have turned it off.
+        static void SendToLive(string message)
+        {
+            foreach (var m in Live().Where(x => x.started && x.enabled && x.gameObject.activeInHierarchy)) Send(m, message);
         }
 
         /// <summary>Destroys every object of the scene now (a new scene starts empty).</summary>
