@@ -23,7 +23,7 @@ public class TutorialScreen : Interface
     public override void OnDestroy()
     {
         base.OnDestroy();
-        // Also unsubscribes OnWaterGathered, which Deactivate leaves subscribed.
+        // Also covers a destroy while the tutorial still runs.
         CityTrigger.OnEndTutorial -= EndTutorial;
         TutorialObject.TutorialEvent -= ShowNextPanel;
         TutorialController.OnTutorialEvent -= ShowNextPanel;
@@ -78,6 +78,7 @@ public class TutorialScreen : Interface
         CityTrigger.OnEndTutorial -= EndTutorial;
         TutorialObject.TutorialEvent -= ShowNextPanel;
         TutorialController.OnTutorialEvent -= ShowNextPanel;
+        TutorialController.OnWaterGathered -= OnWaterGathered;
     }
 
     private void ShowNextPanel()
