@@ -42,7 +42,7 @@ public class GliderManagerView : MonoBehaviour {
     {
         if (gmm.IsTutorial)
         {
-            SetTutoiralMeshes();
+            SetTutorialMeshes();
            
             return;
         }
@@ -89,7 +89,7 @@ public class GliderManagerView : MonoBehaviour {
         objectArray[engineNumber].SetActive(true);
     }
 
-    private void SetTutoiralMeshes()
+    private void SetTutorialMeshes()
     {
         SetObjectActive(0, engineObjects);
         SetObjectActive(0, wingObjects);

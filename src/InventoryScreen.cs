@@ -115,7 +115,7 @@ public class InventoryScreen : Interface
         Show();
         DeactivateAllPanels();
         SetPanelsVisible(true);
-        ShowMainInvenotry(true);
+        ShowMainInventory(true);
         ShowHealthPanel();
     }
 
@@ -128,7 +128,7 @@ public class InventoryScreen : Interface
     /// <summary>
     /// Moves the single item panel between the two anchors and centres it there.
     /// </summary>
-    void ShowMainInvenotry(bool isRight)
+    void ShowMainInventory(bool isRight)
     {
         myInventory.gameObject.SetActive(true);
         if (isRight)
@@ -146,7 +146,7 @@ public class InventoryScreen : Interface
     {
         Show();
         DeactivateAllPanels();
-        ShowMainInvenotry(isRight);
+        ShowMainInventory(isRight);
     }
 
     /// <summary>
@@ -183,7 +183,7 @@ public class InventoryScreen : Interface
     {
         Show();
         DeactivateAllPanels();
-        ShowMainInvenotry(false);
+        ShowMainInventory(false);
     }
 
     public void HideFromExtern()

@@ -47,7 +47,7 @@ public class PreGliderScreen : Interface
 
     public void CancelGliderButton()
     {
-        SetBoolDelegate((bool mustFaid)=>SwitchPreglider(mustFaid));
+        SetBoolDelegate((bool mustFade)=>SwitchPreglider(mustFade));
         SetVoidDelegate(gameMasterModel.StopGliderGame);
         FadeAndChangeState(true, false);
     }
