@@ -182,18 +182,18 @@ public class GliderGameManagerView : MonoBehaviour
 
     private float GetDistance(Vector3 startPos, Vector3 cloudPos)
     {
-        Vector3 Distance = startPos - cloudPos;
+        Vector3 distance = startPos - cloudPos;
 
-        return Distance.sqrMagnitude;
+        return distance.sqrMagnitude;
     }
 
     private Transform CreateAtSpawner(Transform mySpawner, Transform prefab)
     {
         // Drones spawn 5 units above the spawner and take its rotation.
-        var cloud = Instantiate(prefab, mySpawner.position + Vector3.up * 5.0f, mySpawner.rotation) as Transform;
-        cloud.SetParent(transform);
+        var drone = Instantiate(prefab, mySpawner.position + Vector3.up * 5.0f, mySpawner.rotation) as Transform;
+        drone.SetParent(transform);
 
-        return cloud;
+        return drone;
     }
     void Update()
     {

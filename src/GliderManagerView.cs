@@ -78,7 +78,7 @@ public class GliderManagerView : MonoBehaviour {
         SetObjectActive((int.Parse(splitted[splitted.Length - 1]) - 1), objectArray); 
     }
 
-    private void SetObjectActive(int engineNumber, GameObject[] objectArray)
+    private void SetObjectActive(int index, GameObject[] objectArray)
     {
         for(int i=0;i<objectArray.Length; i++)
         {
@@ -86,7 +86,7 @@ public class GliderManagerView : MonoBehaviour {
         }
 
         // Every other entry is hidden first so only one variant shows.
-        objectArray[engineNumber].SetActive(true);
+        objectArray[index].SetActive(true);
     }
 
     private void SetTutorialMeshes()
