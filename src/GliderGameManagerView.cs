@@ -137,14 +137,14 @@ public class GliderGameManagerView : MonoBehaviour
         // desertType indexes mapPrefabs directly and must be within its range; one map variant of
         // that type is picked at random.
         Transform mapPrefab = mapPrefabs[desertType].transforms[UnityEngine.Random.Range(0,mapPrefabs[desertType].transforms.Length)];
-        var map = Instantiate(mapPrefab, Vector3.zero, Quaternion.identity) as Transform;
+        var map = Instantiate(mapPrefab, Vector3.zero, Quaternion.identity);
         map.SetParent(transform);
 
         
         if(_player==null)
         {
             // The player is created only once, so calling Setup again keeps the existing craft.
-            _player = Instantiate(playerPrefab, Vector3.zero, Quaternion.identity) as Transform;
+            _player = Instantiate(playerPrefab, Vector3.zero, Quaternion.identity);
             _player.SetParent(transform);
         }
         
@@ -190,7 +190,7 @@ public class GliderGameManagerView : MonoBehaviour
     private Transform CreateAtSpawner(Transform mySpawner, Transform prefab)
     {
         // Drones spawn 5 units above the spawner and take its rotation.
-        var drone = Instantiate(prefab, mySpawner.position + Vector3.up * 5.0f, mySpawner.rotation) as Transform;
+        var drone = Instantiate(prefab, mySpawner.position + Vector3.up * 5.0f, mySpawner.rotation);
         drone.SetParent(transform);
 
         return drone;

@@ -43,7 +43,7 @@ public class LanguageSettingUI : MonoBehaviour
         }
         foreach (LanguageContainer lc in JsonGetter.CurrentLanguageContainer)
         {
-            GameObject b = Instantiate(languageButtonPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+            GameObject b = Instantiate(languageButtonPrefab, Vector3.zero, Quaternion.identity);
             b.transform.SetParent(buttonContainer);
             // Reparenting under the layout can change the scale, so it is reset to 1.
             b.GetComponent<RectTransform>().localScale = Vector3.one;

@@ -46,7 +46,7 @@ public class MainMenu : Interface
         this.mainCamera.SetActive(false);
         // A new background is made on every Show; TearDownMainMenu destroys it, so Show without a
         // teardown leaves copies.
-        this.background = Instantiate(this.backgroundPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+        this.background = Instantiate(this.backgroundPrefab, Vector3.zero, Quaternion.identity);
         this.CheckForContinue();
         this.AskForReview();
         this.confirmNewGame.SetActive(false);
@@ -156,10 +156,10 @@ public class MainMenu : Interface
         string title = "Cloud Chasers";
         string message = LocalizationManager.GetText("02_RATE_GAME");
         int days = 3;
-        float pixelSize = 96;
+        int pixelSize = 96;
 
         // Arguments: days, two 96-pixel sizes, title and localized message.
-        EtceteraAndroid.askForReview(days, (int)pixelSize, (int)pixelSize, title, message, false);
+        EtceteraAndroid.askForReview(days, pixelSize, pixelSize, title, message, false);
     }
 
 }

@@ -371,7 +371,7 @@ public class PlayerMovementPhysBoosts : PlayerMovement
 
         // Uses the first contact point; the effect is reparented so it is not hidden along with
         // the craft's mesh.
-        GameObject ps = Instantiate(groundCrashEffect, collision.contacts[0].point, Quaternion.identity) as GameObject;
+        GameObject ps = Instantiate(groundCrashEffect, collision.contacts[0].point, Quaternion.identity);
 
         ps.transform.LookAt(myMesh);
         ps.SetActive(true);
