@@ -63,7 +63,6 @@ public class SmoothCamera : MonoBehaviour
 
         // The offset is in world axes, so the camera sits above the lead point no matter which way
         // the target faces.
-        Vector3 wantedPos = target.TransformPoint(0, 0, targetLead) + new Vector3(0, currentDistance, currentLead);
         Vector3 newPos = target.TransformPoint(0, 0, targetLead) + new Vector3(0, currentDistance, currentLead);
 
 
